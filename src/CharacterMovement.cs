@@ -80,6 +80,7 @@ public class CharacterMovement : MonoBehaviour, IHasHealth
     public void heal(float amount)
     {
         health += amount;
+        GameObject.Find("HealthText").GetComponent<Text>().text = "Health: " + health;
     }
 
     public void die()
