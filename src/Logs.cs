@@ -31,7 +31,7 @@ public class Logs : MonoBehaviour, Pickupable, Ignitable
         // The held log sits 1.1 to the player's right and 0.7 up, both in the player's local
         // space.
         gameObject.transform.position = upPicker.transform.position + upPicker.transform.TransformDirection(new Vector3(1.1f,0,0) + new Vector3(0, 0.7f, 0));
-        gameObject.transform.rotation = new Quaternion(0,0,0,0);
+        gameObject.transform.rotation = Quaternion.identity;
         return gameObject;
     }
 

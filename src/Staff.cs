@@ -12,7 +12,7 @@ public class Staff : MonoBehaviour, Pickupable, Shootable
         // Right is taken in the player's local space but the 0.7 lift is in world space, so the
         // held staff always sits above the player.
         gameObject.transform.position = upPicker.transform.position + upPicker.transform.TransformDirection(Vector3.right) + new Vector3(0, 0.7f, 0);
-        gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+        gameObject.transform.rotation = Quaternion.identity;
         return gameObject;
     }
 

@@ -17,7 +17,7 @@ public class Sword : MonoBehaviour, Pickupable
         gameObject.transform.parent = upPicker.transform;
         // The offset sits to the player's right in local space, with a 0.7 lift in world space.
         gameObject.transform.position = upPicker.transform.position + upPicker.transform.TransformDirection(Vector3.right) + new Vector3(0, 0.7f, 0);
-        gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+        gameObject.transform.rotation = Quaternion.identity;
         return gameObject;
     }
 

@@ -64,6 +64,7 @@ public class GameTests
         Assert.True(staff.GetComponent<Rigidbody>().isKinematic);
         Assert.Equal(0, staff.GetComponent<Rigidbody>().mass);
         Near(new Vector3(1, 0.7f, 0.2f), staff.transform.position);
+        Assert.Equal(Quaternion.identity, staff.transform.rotation);
         Assert.Null(Find("Sword").transform.parent);
     }
 
@@ -78,6 +79,8 @@ public class GameTests
         Assert.False(logs.isKinematic);
         Assert.Equal(1, logs.mass);
         Assert.Equal("Player", Find("Sword").transform.parent.gameObject.name);
+        Assert.Equal(Quaternion.identity, logs.transform.rotation);
+        Assert.Equal(Quaternion.identity, Find("Sword").transform.rotation);
     }
 
     [Fact]
